@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ParkingSpot : MonoBehaviour
+{
+    public VehicleType ParkingSpotType;
+
+    public bool Taken;
+}
