@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets;
-using Bratalin;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using Bratalin;
 
 //Simple class which auto-dispatches events when the values are being changed.
 

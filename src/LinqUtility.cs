@@ -40,6 +40,22 @@ public static class LinqUtility
         return -1;
     }
 
+    /// <summary>
+    /// A shuffled copy, drawn with UnityEngine.Random.
+    /// </summary>
+    public static IEnumerable<T> Randomized<T>(this IEnumerable<T> collection)
+    {
+        var shuffled = collection.ToList();
+        for (int i = shuffled.Count - 1; i > 0; i--)
+        {
+            int j = Random.Range(0, i + 1);
+            T temp = shuffled[i];
+            shuffled[i] = shuffled[j];
+            shuffled[j] = temp;
+        }
+        return shuffled;
+    }
+
     public static int IndexOf<T>(this IEnumerable<T> items, T item)
     {
         return items.FindIndex(i => EqualityComparer<T>.Default.Equals(item, i));

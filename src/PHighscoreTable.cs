@@ -58,9 +58,8 @@ public class PHighscoreTable : GuiSingleton<PHighscoreTable>
         // Asks for at most 10 entries for the level chosen in the popup. The popup value must
         // parse as an integer or this throws.
         BetterMonoBehaviourSingleton<BratalinAPI>.I.GetHighscores( Int32.Parse(_levelPopupList.value), 10, GetHighscores_Success, GetHighscores_Fail );
-        // The message shows CurrentLevelIndex, which can differ from the popup level actually
-        // being fetched.
-        _statusLabel.text = "Getting epic scores for level "+BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex+"...";
+        // The message names the popup's level, the one being fetched.
+        _statusLabel.text = "Getting epic scores for level "+_levelPopupList.value+"...";
         // A single "..." row with score 0 is shown as a placeholder until the reply replaces it.
         var highScores = new[] {new HighScore( "...", 0 )};
         DisplayHighscores(highScores);

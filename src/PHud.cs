@@ -82,10 +82,9 @@ public class PHud : GuiSingleton<PHud>
 
 	private void Update ()
 	{
-		// Rounds instead of floors, so 90 s reads 02:30 and 59.6 s reads 01:00; seconds can also
-		// show 60.
-		int minutes = Mathf.RoundToInt (GameManager.I.RoundTime / 60f);
-		int seconds = Mathf.RoundToInt (GameManager.I.RoundTime % 60f);
+		// Whole minutes and whole seconds, so 90 s reads 01:30 and 59.6 s reads 00:59.
+		int minutes = Mathf.FloorToInt (GameManager.I.RoundTime / 60f);
+		int seconds = Mathf.FloorToInt (GameManager.I.RoundTime % 60f);
 
 		_timeLeftLabel.text = "Time Taken\n" + Color.cyan.Hex () + minutes.ToString ("00") + ":" + seconds.ToString ("00");
 		_fuelLeftLabel.text = "Fuel Used\n" + Color.cyan.Hex () + Player.I.FuelUsed.ToString ("0.0");

@@ -28,7 +28,7 @@ public class PLevels : GuiSingleton<PLevels>
 
 	public bool IsFreeRoam {
 		get {
-			return CurrentLevelIndex >= _levelsButton.Length;
+			return CurrentLevelIndex > _levelsButton.Length;
 		}
 	} 
 	#endregion

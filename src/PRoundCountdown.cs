@@ -37,7 +37,7 @@ public class PRoundCountdown : GuiSingleton<PRoundCountdown>
 	{
 		// Stopping on disable prevents a leftover countdown from forcing the Round state after the
 		// panel is left.
-		if (_countdownBC.BcIsRunning ()) {
+		if (BetterCoroutineManager.BcIsRunning (_countdownBC)) {
 			_countdownBC.Stop (false);
 		}
 	}

@@ -77,7 +77,7 @@ public class PRoundEnd : GuiSingleton<PRoundEnd>
 
 	void OnDisable ()
 	{
-		if (_bcShowFinalScore.BcIsRunning ()) {
+		if (BetterCoroutineManager.BcIsRunning (_bcShowFinalScore)) {
 			_bcShowFinalScore.Stop (false);
 		}
 	}

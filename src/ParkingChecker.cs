@@ -1,5 +1,4 @@
 using System;
-using Bratalin;
 using UnityEngine;
 
 //This class assumes that the "player" will stop near the player. It is NOT checked if the player is moving into the spot.

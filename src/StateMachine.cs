@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Bratalin;
 using UnityEngine;
 
 public class StateMachine<T>

@@ -1,0 +1,8 @@
+/// <summary>
+/// Player.CycleDriveMode steps through these in order and wraps back to Manual.
+/// </summary>
+public enum DriveMode
+{
+    Manual,
+    Sync
+}

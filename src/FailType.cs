@@ -1,0 +1,5 @@
+public enum FailType
+{
+    Crash,
+    TooCloseToVessel
+}

@@ -1,0 +1,4 @@
+public interface ISerializer<T>
+{
+    T DeserializeFromString(string data);
+}

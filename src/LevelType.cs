@@ -1,0 +1,9 @@
+public enum LevelType
+{
+    Tutorial,
+    Beginner,
+    Intermediate,
+    Hard,
+    Insane,
+    Roam
+}
