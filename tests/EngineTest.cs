@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,11 +7,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts on an empty scene, with its own PlayerPrefs file.
+/// Each test starts on an empty scene, with its own PlayerPrefs file; the log is kept.
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
     readonly string _prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+    readonly TextWriter _out = Console.Out, _error = Console.Error;
+    protected readonly StringWriter Log = new StringWriter(), Errors = new StringWriter();
 
     protected EngineTest()
     {
@@ -20,17 +21,15 @@ public abstract class EngineTest : IDisposable
         Host.PlayerPrefsPath = _prefs;
         Host.AbsoluteUrl = string.Empty;
         Host.IsPlaying = true;
+        Console.SetOut(Log);
+        Console.SetError(Errors);
     }
 
     public void Dispose()
     {
         Host.Unload();
+        Console.SetOut(_out);
+        Console.SetError(_error);
         File.Delete(_prefs);
-    }
-
-    /// <summary>Sets a serialized field, as a saved scene does.</summary>
-    protected static void Wire(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 }

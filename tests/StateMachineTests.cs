@@ -15,7 +15,7 @@ public class StateMachineTests : EngineTest
         var go = new GameObject("GameManager");
         _ding = go.AddComponent<AudioSource>();
         _ding.clip = AudioClip.Create("ding", 44100, 1, 44100, false);
-        Wire(go.AddComponent<GameManager>(), "_dingAudioSource", _ding);
+        Scene.Set(go.AddComponent<GameManager>(), "_dingAudioSource", _ding);
 
         foreach (GameStates s in new[] { GameStates.Splash, GameStates.Levels })
             _machine[s] = new State(() => _log.Add("enter " + s), () => _log.Add("update " + s), () => _log.Add("exit " + s));

@@ -375,12 +375,12 @@ namespace UnityEngine
             return received;
         }
 
-        internal static void SendMessage(GameObject go, string message, object value, bool upwards)
+        internal static void SendMessage(GameObject go, string message, object value, bool upwards, bool requireReceiver)
         {
             bool received = false;
             for (Transform t = go.transform; t != null; t = upwards ? t.parent : null)
                 received |= Send(t.gameObject, message, value);
-            if (!received)
+            if (!received && requireReceiver)
                 Debug.LogError("SendMessage " + message + " has no receiver!");
         }
 

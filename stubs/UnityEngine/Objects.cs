@@ -195,15 +195,21 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            Host.SendMessage(this, methodName, value, false);
+            Host.SendMessage(this, methodName, value, false, options == SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessageUpwards(string methodName, object value)
         {
-            Host.SendMessage(this, methodName, value, true);
+            Host.SendMessage(this, methodName, value, true, true);
         }
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
     }
 
     public class Component : Object

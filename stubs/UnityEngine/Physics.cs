@@ -128,18 +128,18 @@ namespace UnityEngine
                 body.Step(dt);
 
             List<SphereCollider> spheres = Spheres();
+            var shapes = spheres.Select(c => (body: c.Body, center: c.WorldCenter, radius: c.WorldRadius)).ToArray();
             var now = new HashSet<(SphereCollider, SphereCollider)>();
             for (int i = 0; i < spheres.Count; i++)
             {
                 for (int j = i + 1; j < spheres.Count; j++)
                 {
-                    SphereCollider a = spheres[i], b = spheres[j];
-                    Rigidbody ba = a.Body, bb = b.Body;
-                    if ((ba == null && bb == null) || ba == bb)
+                    var (a, b) = (shapes[i], shapes[j]);
+                    if (((object)a.body == null && (object)b.body == null) || a.body == b.body)
                         continue;
-                    float reach = a.WorldRadius + b.WorldRadius;
-                    if ((a.WorldCenter - b.WorldCenter).sqrMagnitude < reach * reach)
-                        now.Add((a, b));
+                    float reach = a.radius + b.radius;
+                    if ((a.center - b.center).sqrMagnitude < reach * reach)
+                        now.Add((spheres[i], spheres[j]));
                 }
             }
             foreach ((SphereCollider a, SphereCollider b) in now.Where(p => !_touching.Contains(p)).ToList())
