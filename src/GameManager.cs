@@ -357,11 +357,14 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
     {
         GuiSingleton<PBlack>.PT.FadePanelIn();
         int starsAchieved, starsBest;
+        // Read before CalculateFinalScore, which moves CurrentLevelIndex on when it unlocks the
+        // next level.
+        int roundLevel = BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex;
         // RoundScore is filled through the out parameter, so the two SetGui calls below both
         // receive the score already multiplied by 1000.
         CalculateFinalScore( BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex, out starsAchieved, out starsBest, out RoundScore );
-        BetterMonoBehaviourSingleton<PRoundEnd>.I.SetGui( BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex, RoundScore, starsAchieved, starsBest );
-        BetterMonoBehaviourSingleton<PHighscoreSubmit>.I.SetGui( BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex, RoundScore, starsAchieved );
+        BetterMonoBehaviourSingleton<PRoundEnd>.I.SetGui( roundLevel, RoundScore, starsAchieved, starsBest );
+        BetterMonoBehaviourSingleton<PHighscoreSubmit>.I.SetGui( roundLevel, RoundScore, starsAchieved );
     }
     void PauseMenu_Enter()
     {

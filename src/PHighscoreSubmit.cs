@@ -16,6 +16,7 @@ public class PHighscoreSubmit : GuiSingleton<PHighscoreSubmit>
     #region fields
 
     bool _doRespondToResult;
+    int _roundLevel;
     #endregion
 
 
@@ -51,7 +52,7 @@ public class PHighscoreSubmit : GuiSingleton<PHighscoreSubmit>
     {
         _doRespondToResult = true;
         // The score is cast to int, so the fractional part of RoundScore is dropped when posting.
-        BetterMonoBehaviourSingleton<BratalinAPI>.I.PostHighscores( new HighScore( _nameInput.value, (int)BetterMonoBehaviourSingleton<GameManager>.I.RoundScore ), BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex, PostHighscores_Sucess, PostHighscores_Fail );
+        BetterMonoBehaviourSingleton<BratalinAPI>.I.PostHighscores( new HighScore( _nameInput.value, (int)BetterMonoBehaviourSingleton<GameManager>.I.RoundScore ), _roundLevel, PostHighscores_Sucess, PostHighscores_Fail );
         // The status text is set after the request starts, so a reply that arrives at once can be
         // overwritten by "Posting...".
         _statusLabel.text = "Posting: "+_nameInput.value+ " - " + _scoreValueLabel.text+ "...";
@@ -63,6 +64,7 @@ public class PHighscoreSubmit : GuiSingleton<PHighscoreSubmit>
     }
     public void SetGui( int currentLevelIndex, float finalScore, int starsAchieved )
     {
+        _roundLevel = currentLevelIndex;
         _scoreValueLabel.text =  finalScore.ToString();
     }
     void SetNameColorBasedOnValidity()

@@ -25,7 +25,7 @@ public abstract class EngineTest : IDisposable
         Console.SetError(Errors);
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Host.Unload();
         Console.SetOut(_out);
