@@ -13,11 +13,14 @@ for (int i = 0; i < args.Length; i++)
     else
         scene = args[i];
 }
-if (scene != "game")
+if (scene == "inventory")
+    InventoryScene.Build();
+else if (scene == "game")
+    GameScene.Build();
+else
 {
     Console.Error.WriteLine("Unknown scene: " + scene);
     return 1;
 }
-GameScene.Build();
 Commands.Run(Console.In, Console.Out);
 return 0;

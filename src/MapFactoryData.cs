@@ -31,9 +31,19 @@ public class MapFactoryData : ScriptableObject
         CurrentLevel.Load(this);
     }
 
+    /// <summary>
+    /// Records every piece in the scene, by name, with its local position, rotation and scale.
+    /// </summary>
     public void SaveLevel(Level level)
     {
         Debug.Log("Saving Level: " + level.Name);
+        level.MapPieces = FindObjectsOfType<MapFactoryPiece>().Select(piece => new MapFactoryPieceCache
+        {
+            Name = piece.name,
+            LocalPos = piece.transform.localPosition,
+            LocalEuler = piece.transform.localEulerAngles,
+            LocalScale = piece.transform.localScale
+        }).ToList();
     }
 
     public void CreateNewLevel()

@@ -50,7 +50,7 @@ public static class Searcher
             }
         }
 
-        return WhereCast<Collider, T>(allFound).ToArray();
+        return allFound.Select(c => c.GetComponent<T>()).ToArray();
     }
 
     //Casts an IEnumerable of T (U). This works with an IList as well :-)
