@@ -45,7 +45,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, W, A, S, D, Q, E, R, C, Space, Escape, LeftShift, LeftControl, UpArrow, DownArrow, LeftArrow, RightArrow
+        W, A, S, D, Q, E, R, C, Space, Escape, LeftShift, LeftControl, UpArrow, DownArrow, LeftArrow, RightArrow
     }
 
     public static class Input

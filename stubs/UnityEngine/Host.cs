@@ -106,9 +106,13 @@ namespace UnityEngine
             gui.Clear();
             Each("OnGUI");
             ResumeCoroutines(true);
-            foreach (Object o in _pendingDestroy.ToList())
+            // An OnDisable may destroy more; those go in this frame too.
+            while (_pendingDestroy.Count > 0)
+            {
+                Object o = _pendingDestroy[0];
+                _pendingDestroy.RemoveAt(0);
                 DestroyNow(o);
-            _pendingDestroy.Clear();
+            }
             down.Clear();
             time += Time.deltaTime;
         }
