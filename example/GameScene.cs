@@ -131,6 +131,8 @@ public static class GameScene
         hangar.AddComponent<MapFactoryPiece>();
         hangar.AddComponent<ParkingChecker>().enabled = false;
         Add<SphereCollider>(hangar, ("isTrigger", true), ("radius", 10f));
+        // A solid back wall past the parking zone: a ship that overshoots crashes into it.
+        Add<SphereCollider>(Obj("Back Wall", hangar.transform, new Vector3(0, 0, 14)), ("radius", 3f));
         return hangar;
     }
 
