@@ -25,6 +25,15 @@ public abstract class EngineTest : IDisposable
         Console.SetError(Errors);
     }
 
+    /// <summary>Runs the lines as the example reads them, and returns what they printed.</summary>
+    protected static string Do(params string[] lines)
+    {
+        var output = new StringWriter();
+        foreach (string line in lines)
+            Commands.Execute(line, output);
+        return output.ToString();
+    }
+
     public virtual void Dispose()
     {
         Host.Unload();

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -14,10 +13,17 @@ public abstract class GameTest : EngineTest
     protected GameTest()
     {
         // No leaderboard here: its requests go to a closed loopback port and fail at once.
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + FreePort());
+    }
+
+    /// <summary>A loopback port that nothing listens on.</summary>
+    protected static int FreePort()
+    {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
+        return port;
     }
 
     /// <summary>Builds the scene over saved progress: (level, best stars) pairs.</summary>
@@ -26,15 +32,6 @@ public abstract class GameTest : EngineTest
         foreach ((int level, int stars) in saved)
             PlayerPrefs.SetInt("Stars: " + level, stars);
         GameScene.Build();
-    }
-
-    /// <summary>Runs the lines and returns what they printed.</summary>
-    protected static string Do(params string[] lines)
-    {
-        var output = new StringWriter();
-        foreach (string line in lines)
-            Commands.Execute(line, output);
-        return output.ToString();
     }
 
     protected static GameStates State

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -11,16 +10,12 @@ using Xunit;
 public class HighscoreTests : GameTest
 {
     readonly LeaderboardServer _server;
-    readonly int _port;
 
     public HighscoreTests()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        _port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        _server = new LeaderboardServer(_port);
-        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + _port);
+        int port = FreePort();
+        _server = new LeaderboardServer(port);
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
     }
 
     public override void Dispose()

@@ -14,21 +14,18 @@ public class InventoryTests : EngineTest
     public void EquipsShowsAndSwapsItems()
     {
         InventoryScene.Build();
-        var output = new System.IO.StringWriter();
-        Commands.Execute("wait 0.1", output);
+        Do("wait 0.1");
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<EquipItems>());
         Assert.Equal("Sword Model(Clone)", Point(InvBaseItem.Slot.Weapon).GetComponentsInChildren<Transform>()[1].name);
-        Commands.Execute("show", output);
-        Assert.Contains("WeaponSlot\n  Item\n", output.ToString().Replace("Sword", "Item"));
+        Assert.Contains("WeaponSlot\n  Sword\n", Do("show"));
 
         // The sword goes from the hand into storage, and its model goes with it.
-        foreach (string line in new[] { "click WeaponSlot", "click Storage2", "wait 0.1" })
-            Commands.Execute(line, output);
+        Do("click WeaponSlot", "click Storage2", "wait 0.1");
         Assert.Empty(Scene.Named("Sword Model(Clone)"));
         Assert.Equal("Sword", Scene.Named("Storage2")[0].GetComponent<UIStorageSlot>().label.text);
         Assert.Equal(string.Empty, Scene.Named("WeaponSlot")[0].GetComponent<UIEquipmentSlot>().label.text);
 
-        Commands.Execute("click ButtonEquipRandom", output);
+        Do("click ButtonEquipRandom");
         var equipment = UnityEngine.Object.FindObjectOfType<InvEquipment>();
         Assert.Contains(Enum.GetValues<InvBaseItem.Slot>(), slot => equipment.GetItem(slot) != null && slot != InvBaseItem.Slot.Body);
     }
