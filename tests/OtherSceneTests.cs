@@ -25,7 +25,9 @@ public class InventoryTests : EngineTest
         Assert.Equal("Sword", Scene.Named("Storage2")[0].GetComponent<UIStorageSlot>().label.text);
         Assert.Equal(string.Empty, Scene.Named("WeaponSlot")[0].GetComponent<UIEquipmentSlot>().label.text);
 
-        Do("click ButtonEquipRandom");
+        // The draw is random; the chance that twenty clicks all draw the chainmail, already worn, is nil.
+        for (int i = 0; i < 20; i++)
+            Do("click ButtonEquipRandom");
         var equipment = UnityEngine.Object.FindObjectOfType<InvEquipment>();
         Assert.Contains(Enum.GetValues<InvBaseItem.Slot>(), slot => equipment.GetItem(slot) != null && slot != InvBaseItem.Slot.Body);
     }
