@@ -13,7 +13,7 @@ namespace UnityEngine
         /// <summary>Unscaled length of one frame, and of one physics step.</summary>
         public const float FrameTime = 0.02f;
 
-        internal static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly List<GameObject> _objects = new List<GameObject>();
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         static readonly List<Object> _pendingDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
@@ -56,7 +56,7 @@ namespace UnityEngine
             {
                 _loading = false;
             }
-            foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
+            foreach (GameObject go in _objects.Where(o => o.transform.parent == null).ToList())
                 Wake(go);
         }
 
@@ -120,9 +120,9 @@ namespace UnityEngine
         /// <summary>Destroys the whole scene and resets time, input and the loop.</summary>
         public static void Unload()
         {
-            foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList())
+            foreach (GameObject go in _objects.Where(o => o.transform.parent == null).ToList())
                 DestroyNow(go);
-            objects.Clear();
+            _objects.Clear();
             _coroutines.Clear();
             _pendingDestroy.Clear();
             held.Clear();
@@ -140,17 +140,17 @@ namespace UnityEngine
         internal static void AddToScene(GameObject go)
         {
             go.inScene = true;
-            objects.Add(go);
+            _objects.Add(go);
         }
 
         internal static IEnumerable<Component> FindAll(Type type)
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToList();
+            return _objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToList();
         }
 
         static List<MonoBehaviour> Live()
         {
-            return objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(m => m.live).ToList();
+            return _objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(m => m.live).ToList();
         }
 
         static void Each(string message)
@@ -247,7 +247,7 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     c.destroyed = true;
                 go.transform.SetParentQuiet(null);
-                objects.Remove(go);
+                _objects.Remove(go);
             }
             else if (o is Component c)
             {

@@ -113,7 +113,7 @@ namespace UnityEngine
 
         static List<SphereCollider> Spheres()
         {
-            return Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<SphereCollider>().Where(c => c.enabled).ToList();
+            return Host.FindAll(typeof(SphereCollider)).Cast<SphereCollider>().Where(c => c.enabled).ToList();
         }
 
         internal static void Clear()
@@ -124,7 +124,7 @@ namespace UnityEngine
         /// <summary>Moves the bodies, then sends the trigger and collision messages of spheres that began or ceased to overlap.</summary>
         internal static void Step(float dt)
         {
-            foreach (Rigidbody body in Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody>().ToList())
+            foreach (Rigidbody body in Host.FindAll(typeof(Rigidbody)).Cast<Rigidbody>())
                 body.Step(dt);
 
             List<SphereCollider> spheres = Spheres();
