@@ -326,6 +326,8 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
         GuiSingleton<PBlack>.PT.FadePanelOut();
         BetterMonoBehaviourSingleton<Player          >.I.enabled = true;
         BetterMonoBehaviourSingleton<CameraManager   >.I.Cam.enabled = true;
+        // Round_Exit disables the checker, so a round continued from the pause menu enables it again.
+        BetterMonoBehaviourSingleton<ParkingChecker  >.I.enabled = true;
     }
     void Round_Update()   
     {

@@ -60,6 +60,8 @@ public class Level
             // FindObjectsOfType skips inactive objects, so disabled pooled pieces are added here
             // to be found again.
             worldPieces.AddRange(_pooled);
+            // Those still unused are pooled again below.
+            _pooled.Clear();
         }
         
         // Now create pool data for each piece
@@ -86,6 +88,8 @@ public class Level
             else // Use the existing piece - but remove it from a potential list that should go in the DEAD pool!
             {
                 t = pieceInScene.transform;
+                // A pooled piece was disabled, so it is switched back on.
+                pieceInScene.gameObject.SetActive(true);
 
                 // After this, worldPieces holds only the pieces this level does not use.
                 worldPieces.Remove(pieceInScene.GetComponent<MapFactoryPiece>());

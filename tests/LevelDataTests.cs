@@ -94,6 +94,13 @@ public class LevelDataTests : EngineTest
         _data.LoadLevel(2);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<MapFactoryPiece>().Count(p => p.name == "Rock"));
 
+        // A level that pooled a rock itself switches it back on when it uses it again.
+        var oneRock = new Level("One rock") { MapPieces = _data.Levels[1].MapPieces.Where(p => p.Name == "Rock").Take(1).ToList() };
+        oneRock.Load(_data);
+        _data.LoadLevel(1);
+        oneRock.Load(_data);
+        Assert.Equal(new[] { "Rock", "Ship [S]" }, Pieces());
+
         Host.IsPlaying = false;
         _data.LoadLevel(1);
         Assert.Empty(Scene.Named("Rock"));
