@@ -72,6 +72,9 @@ public static class GameScene
                 level.MapPieces.Add(Piece("Hangar [S]", new Vector3(0, 10, HANGAR_DISTANCE), Vector3.zero));
             else if (num == 9 || num == 10)
                 level.MapPieces.Add(Piece("Hangar [S]", new Vector3(0, 0, -HANGAR_DISTANCE), new Vector3(0, 180, 0)));
+            else if (num == 4)
+                // Level 4's start event pushes the ship forwards, and sync stops it about 60 ahead.
+                level.MapPieces.Add(Piece("Hangar [S]", new Vector3(0, 0, 2 * HANGAR_DISTANCE), Vector3.zero));
             else
                 level.MapPieces.Add(Piece("Hangar [S]", new Vector3(0, 0, HANGAR_DISTANCE), Vector3.zero));
             for (int i = 0; num >= 13 && num <= 17 && i < num - 10; i++)
@@ -98,6 +101,8 @@ public static class GameScene
     static Transform BackgroundShip(string name)
     {
         GameObject ship = Host.Prefab(name);
+        // Far out, as the pool spawns its copies here until the first reset places them.
+        ship.transform.position = new Vector3(0, 0, 2500);
         Add<SphereCollider>(ship, ("isTrigger", true));
         return ship.transform;
     }
@@ -107,7 +112,8 @@ public static class GameScene
         GameObject ship = Obj("Ship [S]");
         ship.layer = 9;
         ship.AddComponent<MapFactoryPiece>();
-        ship.AddComponent<Rigidbody>().useGravity = false;
+        // The ship model's turning resistance, which Unity would work out from its collider.
+        Add<Rigidbody>(ship, ("useGravity", false), ("inertiaTensor", Vector3.one * 5));
         Add<SphereCollider>(ship, ("radius", 1f));
         ship.AddComponent<SpacePhysicsController>().enabled = false;
         ship.AddComponent<LinePointer>();

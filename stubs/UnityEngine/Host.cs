@@ -157,7 +157,8 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in Live())
             {
-                if (mb.live)
+                // One that came alive during this frame waits for its Start in the next.
+                if (mb.live && mb.started)
                     Call(mb, message, null);
             }
         }

@@ -12,6 +12,8 @@ namespace UnityEngine
 
         public Vector3 velocity, angularVelocity;
         public float mass = 1, drag, angularDrag = 0.05f;
+        /// <summary>Turning resistance about the body's own axes; Unity works it out from the colliders' shapes.</summary>
+        public Vector3 inertiaTensor = Vector3.one;
         public bool useGravity = true, isKinematic;
 
         public void AddForce(Vector3 force)
@@ -41,7 +43,8 @@ namespace UnityEngine
             if (isKinematic)
                 return;
             velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-            angularVelocity += torque / mass * dt;
+            Vector3 local = transform.InverseTransformDirection(torque);
+            angularVelocity += transform.TransformDirection(new Vector3(local.x / inertiaTensor.x, local.y / inertiaTensor.y, local.z / inertiaTensor.z)) * dt;
             velocity *= Mathf.Clamp01(1 - drag * dt);
             angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
             transform.position += velocity * dt;
