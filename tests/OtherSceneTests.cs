@@ -19,8 +19,9 @@ public class InventoryTests : EngineTest
         Assert.Equal("Sword Model(Clone)", Point(InvBaseItem.Slot.Weapon).GetComponentsInChildren<Transform>()[1].name);
         Assert.Contains("WeaponSlot\n  Sword\n", Do("show"));
 
-        // The sword goes from the hand into storage, and its model goes with it.
-        Do("click WeaponSlot", "click Storage2", "wait 0.1");
+        // The sword goes from the hand into storage, past the head slot that refuses it, and its model goes with it.
+        Do("click WeaponSlot", "click HeadSlot", "click Storage2", "wait 0.1");
+        Assert.Equal(string.Empty, Scene.Named("HeadSlot")[0].GetComponent<UIEquipmentSlot>().label.text);
         Assert.Empty(Scene.Named("Sword Model(Clone)"));
         Assert.Equal("Sword", Scene.Named("Storage2")[0].GetComponent<UIStorageSlot>().label.text);
         Assert.Equal(string.Empty, Scene.Named("WeaponSlot")[0].GetComponent<UIEquipmentSlot>().label.text);

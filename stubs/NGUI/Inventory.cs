@@ -100,10 +100,12 @@ public class InvEquipment : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the item that was in the slot.
+	/// Returns the item that was in the slot; an item made for another slot is handed back.
 	/// </summary>
 	public InvGameItem Replace (InvBaseItem.Slot slot, InvGameItem item)
 	{
+		if (item != null && item.baseItem.slot != slot)
+			return item;
 		InvGameItem previous = GetItem (slot);
 		_items [slot] = item;
 		foreach (InvAttachmentPoint point in GetComponentsInChildren<InvAttachmentPoint> ().Where (p => p.slot == slot))
