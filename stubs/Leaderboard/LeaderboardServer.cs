@@ -54,9 +54,10 @@ public sealed class LeaderboardServer : IDisposable
                 context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(answer ?? "Not found"));
                 context.Response.Close();
             }
-            catch (HttpListenerException)
+            catch (Exception)
             {
-                // The client has gone; the next request is served as usual.
+                // The client has gone, or the listener has already answered (a body with no
+                // length); the next request is served as usual.
             }
         }
     }
