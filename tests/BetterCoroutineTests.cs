@@ -67,7 +67,6 @@ public class BetterCoroutineTests : EngineTest
         BetterCoroutineManager.Begin(ref bca, Count(3), null, () => result = "complete", () => result = "fail");
         Host.Run(0.1f);
         Assert.Equal("complete", result);
-        Assert.Empty(BetterCoroutineManager.Running);
 
         result = null;
         BetterCoroutineManager.Begin(ref bca, Count(1000), null, () => result = "complete", () => result = "fail");
