@@ -416,6 +416,9 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
     }
     void Parked()
     {
+        // Free roam has no scores, so parking there ends nothing and the round goes on.
+        if (BetterMonoBehaviourSingleton<PLevels>.I.IsFreeRoam)
+            return;
         Debug.Log( "Parked" );
         GameState.SetState( GameStates.RoundEnd );
     }
