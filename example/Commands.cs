@@ -107,19 +107,33 @@ public static class Commands
             target.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
     }
 
-    /// <summary>Each drawn panel with its visible labels (NGUI's colour codes left out), then what OnGUI drew.</summary>
+    /// <summary>
+    /// Each drawn panel with its visible widgets, a label by its text (NGUI's colour codes left out) and
+    /// any other by its name, each with its colour where that isn't white, and its inputs with their
+    /// values and text colours; then what OnGUI drew, the clips playing and the screen.
+    /// </summary>
     static void Show(TextWriter output)
     {
         foreach (UIPanel panel in UnityEngine.Object.FindObjectsOfType<UIPanel>().Where(p => p.enabled))
         {
             output.WriteLine(panel.name + ":");
-            foreach (UILabel label in panel.GetComponentsInChildren<UILabel>().Where(l => l.alpha > 0 && l.text.Length > 0))
+            foreach (UIWidget widget in panel.GetComponentsInChildren<UIWidget>().Where(w => w.alpha > 0))
             {
-                foreach (string text in Regex.Replace(label.text, @"\[([0-9A-Fa-f]{6}|-)\]", string.Empty).Split('\n'))
+                var label = widget as UILabel;
+                string shown = label == null ? widget.name : Regex.Replace(label.text, @"\[([0-9A-Fa-f]{6}|-)\]", string.Empty);
+                if (shown.Length == 0)
+                    continue;
+                if (widget.color.Hex() != Color.white.Hex())
+                    shown += " " + widget.color.Hex();
+                foreach (string text in shown.Split('\n'))
                     output.WriteLine("  " + text);
             }
+            foreach (UIInput input in panel.GetComponentsInChildren<UIInput>())
+                output.WriteLine("  " + input.name + ": " + input.value + " " + input.activeTextColor.Hex());
         }
         foreach (string text in Host.GuiTexts)
             output.WriteLine("OnGUI: " + text);
+        output.WriteLine("Sounds: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying).Select(a => a.clip.name)));
+        output.WriteLine("Screen: " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full screen" : " windowed"));
     }
 }

@@ -33,7 +33,7 @@ public static class GameScene
     static void Managers(GameObject cratePrefab)
     {
         GameObject gm = Obj("GameManager");
-        var sounds = new[] { ("Ding", 0.3f), ("Countdown", 0.3f), ("Money", 0.2f), ("Collision", 0.5f), ("RCS", 1f), ("Error", 1f) };
+        var sounds = new[] { ("Ding", 0.3f), ("Countdown", 0.5f), ("Money", 0.2f), ("Collision", 0.5f), ("RCS", 1f), ("Error", 1f) };
         GameManager manager = gm.AddComponent<GameManager>();
         foreach ((string sound, float length) in sounds)
         {
@@ -41,9 +41,9 @@ public static class GameScene
             source.clip = Clip(sound, length);
             Set(manager, "_" + sound.ToLower() + "AudioSource", source);
         }
-        Add<CALMENIXSettings>(Obj("CALMENIX Settings"), ("GameName", "Dock Runner"), ("CompanyName", "Example Games"));
+        Add<CALMENIXSettings>(Obj("CALMENIX Settings"), ("GameName", "Placeholder Game"), ("CompanyName", "Placeholder Company"));
         Obj("Admob").AddComponent<Admob>();
-        Add<BratalinAPI>(Obj("BratalinAPI"), ("_apiVersion", "2"), ("_gameHash", "dockrunner"), ("_secretKey", "placeholderkey"));
+        Add<BratalinAPI>(Obj("BratalinAPI"), ("_apiVersion", "2"), ("_gameHash", "placeholdergame"), ("_secretKey", "placeholderkey"));
         Obj("BetterCoroutineManager").AddComponent<BetterCoroutineManager>();
         Add<MusicManager>(Obj("MusicManager"), ("_musicTracks", new[]
         {
