@@ -40,7 +40,7 @@ public static class Searcher
             
             Debug.DrawRay(r.origin, r.direction, Color.red);
             RaycastHit rch;
-            if (Physics.Raycast(r, out rch))
+            if (Physics.Raycast(r, out rch) && rch.collider == allFound[i])
             {
                 i++;
             }

@@ -86,6 +86,12 @@ public class SearcherTests : EngineTest
         Assert.Equal(2, Searcher.FindAllTInsideSphere<SphereCollider>(Vector3.zero, 2, 0).Length);
         Assert.Same(_rock, Assert.Single(Searcher.FindAllTInsideSphereAsU<MapFactoryPiece, Collider>(Vector3.zero, 20, 0)));
         Assert.Same(_rock.GetComponent<MapFactoryPiece>(), Assert.Single(Searcher.FindExplosionVictims<MapFactoryPiece>(new Vector3(0, 0, 5), 10, 0)));
+        // A victim behind another collider is sheltered from the blast.
+        var sheltered = new GameObject("Sheltered");
+        sheltered.AddComponent<SphereCollider>();
+        sheltered.AddComponent<MapFactoryPiece>();
+        sheltered.transform.position = new Vector3(0, 0, 20);
+        Assert.Same(_rock.GetComponent<MapFactoryPiece>(), Assert.Single(Searcher.FindExplosionVictims<MapFactoryPiece>(new Vector3(0, 0, 5), 20, 0)));
 
         Assert.Same(_unit.transform, Searcher.GetRootOfGameObject(_turret.transform));
         Assert.Same(_hullCollider, Searcher.FindOnUnit<SphereCollider>(_turret.transform));
