@@ -15,6 +15,7 @@ public class BetterCoroutineManager : BetterMonoBehaviourSingleton<BetterCorouti
     protected override void Awake()
     {
         base.Awake();
+        I = this;
         DontDestroyOnLoad(this);
         ThisGo = gameObject;
         Running = new List<BetterCoroutine>();
@@ -45,6 +46,7 @@ public class BetterCoroutineManager : BetterMonoBehaviourSingleton<BetterCorouti
 
     private static void StartBc(BetterCoroutine betterCoroutine)
     {
+        Running.Add(betterCoroutine);
         CreateAndStartBCMB(betterCoroutine);
     }
 

@@ -123,7 +123,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
                 "\n"+
                 "Just press the "+cBold+"SHIP BUTTON "+cDef+"or the "+cBold+"SPACE BAR "+cDef+"to toggle the 'sync' mode on and off. \n" +
                 "\n" +
-                "When it's on, all controls are disabled, and the ship will cancel out its "+cBold+"VELOCITY"+cDef+" and "+cBold+"TORQUE.\n" +
+                "When it's on, all controls are disabled, and the ship will cancel out its "+cBold+"VELOCITY"+cDef+" and "+cBold+"TORQUE"+cDef+".\n" +
                 "\n"+
                 "Helpful for sticky situations! "+ cUrgent+"\n\nUse it now to stabilize after a collision!" 
                 , 32  , 45, thumbPadXzEnabled: true, thumbScrollYEnabled: true,  rotationEnabled: true,  syncEnabled: true 

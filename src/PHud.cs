@@ -97,9 +97,9 @@ public class PHud : GuiSingleton<PHud>
 
 		_cameraButtonLabel.text = currentCamPosition.name + " (" + (currentCamPositionIndex + 1) + "/" + numCameraPositions + ")";
 
-		// Each call starts another fade-out coroutine; earlier ones still run and may fade the
-		// label sooner than 1.3 s after the latest press.
-		StartCoroutine (CR_UpdateCameraGui ());
+		// The earlier fade-out is stopped, so the label stays up 1.3 s after the latest press.
+		StopCoroutine ("CR_UpdateCameraGui");
+		StartCoroutine ("CR_UpdateCameraGui");
 	}
 
 	System.Collections.IEnumerator CR_UpdateCameraGui ()
@@ -154,7 +154,8 @@ public class PHud : GuiSingleton<PHud>
 		VcAnalogJoystickNguiY.enabled = currentLevelMetaData.ThumbScrollYEnabled && isDriveModeManual;
 
 		TweenAlpha.Begin (_controlleeDriveModeLabel.gameObject, 0.1f, 1f);
-		StartCoroutine (CR_UpdateDriveModeGui ());
+		StopCoroutine ("CR_UpdateDriveModeGui");
+		StartCoroutine ("CR_UpdateDriveModeGui");
 	}
 
 	System.Collections.IEnumerator CR_UpdateDriveModeGui ()

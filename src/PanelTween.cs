@@ -66,6 +66,8 @@ public class PanelTween : MonoBehaviour
         _ta = UITweener.Begin<TweenAlpha>(gameObject, time);
         _ta.@from = Alpha;
         _ta.to = targetAlpha;
+        // Drawn while it fades, even from zero; CheckEnablePanel settles it at the end.
+        _panel.enabled = true;
         // Set replaces earlier callbacks, so one CheckEnablePanel runs when this tween finishes.
         EventDelegate.Set(_ta.onFinished, CheckEnablePanel);
     }
@@ -77,6 +79,8 @@ public class PanelTween : MonoBehaviour
         _ta = UITweener.Begin<TweenAlpha>(gameObject, time);
         _ta.@from = Alpha;
         _ta.to = 1f;
+        // Drawn while it fades in, even from zero; CheckEnablePanel settles it at the end.
+        _panel.enabled = true;
         EventDelegate.Set(_ta.onFinished, CheckEnablePanel);
     }
 

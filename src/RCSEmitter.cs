@@ -64,7 +64,7 @@ public class RCSEmitter : BetterMonoBehaviour
 	{
 		// Inputs up to 0.03 are ignored as dead zone.
 		if (Mathf.Abs (inputValueOnAxis) > 0.03f)
-			power += (inputValueOnAxis > 0) 
+			power = (inputValueOnAxis > 0) 
 				? SetPowerInRelationToDirection (power, (localPositionValue < 0) ? shipAxis : -shipAxis)
 				: SetPowerInRelationToDirection (power, (localPositionValue > 0) ? shipAxis : -shipAxis);
 

@@ -59,6 +59,10 @@ public class StateMachine<T>
         {
             return false;
         }
+        if (!_states.ContainsKey(newOne))
+        {
+            throw new Exception("You are trying to enter state: " + newOne + ", but it does not exist!");
+        }
         if (ActiveState.StateExit != null)
         {
             ActiveState.StateExit();
@@ -68,11 +72,6 @@ public class StateMachine<T>
         Debug.Log (ActiveStateEnum + " > > > " +  newOne);
         BetterMonoBehaviourSingleton<GameManager>.I.PlayDingSound();
         ActiveStateEnum = newOne;
-
-        if (!_states.ContainsKey(newOne))
-        {
-            throw new Exception("You are trying to enter state: " + newOne + ", but it does not exist!");
-        }
 
         if (StateChange != null)
         {

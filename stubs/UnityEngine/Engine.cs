@@ -371,6 +371,8 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        /// <summary>Set when started by name: only those stop by name, as in Unity.</summary>
+        internal string methodName;
         internal object wait;
         internal int frame;
         internal double resumeAt;

@@ -344,7 +344,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the message on the component if it has it; an exception is logged, not thrown.</summary>
-        static object Call(MonoBehaviour mb, string message, object value)
+        internal static object Call(MonoBehaviour mb, string message, object value)
         {
             MethodInfo m = Find(mb.GetType(), message);
             if (m == null)
@@ -429,9 +429,9 @@ namespace UnityEngine
             _coroutines.Remove(c);
         }
 
-        static void StopCoroutines(MonoBehaviour owner)
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName = null)
         {
-            foreach (Coroutine c in _coroutines.Where(c => c.owner == (object)owner).ToList())
+            foreach (Coroutine c in _coroutines.Where(c => c.owner == (object)owner && (methodName == null || c.methodName == methodName)).ToList())
                 End(c);
         }
 

@@ -308,6 +308,18 @@ namespace UnityEngine
         {
             return Host.StartCoroutine(this, routine);
         }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine c = Host.StartCoroutine(this, (IEnumerator)Host.Call(this, methodName, null));
+            c.methodName = methodName;
+            return c;
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Host.StopCoroutines(this, methodName);
+        }
     }
 
     public class ScriptableObject : Object
