@@ -40,7 +40,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
     {
         // Level indices are 1-based here. Index 0, or an index past the array length, throws, as
         // does any call made before Start has filled the array.
-        get { return _allLevelMetaData[BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex-1]; }
+        get { return _allLevelMetaData[PLevels.I.CurrentLevelIndex-1]; }
     }
     #endregion
     #endregion
@@ -56,35 +56,35 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
     {
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
-        BetterMonoBehaviourSingleton<Player>.I.ControlleeChanged += OnControlleeChanged;
+        Player.I.ControlleeChanged += OnControlleeChanged;
         // SetControllee runs after the ControlleeChanged subscription, so OnControlleeChanged also
         // sees this first controllee.
-        BetterMonoBehaviourSingleton<Player>.I.SetControllee( Searcher.FindInterfaceNoNull<IControllable>() );
-        BetterMonoBehaviourSingleton<ParkingChecker>.I.SetParkee( BetterMonoBehaviourSingleton<Player>.I.Controllee.TransformComponent );
+        Player.I.SetControllee( Searcher.FindInterfaceNoNull<IControllable>() );
+        ParkingChecker.I.SetParkee( Player.I.Controllee.TransformComponent );
 
-        BetterMonoBehaviourSingleton<ParkingChecker>.I.Parked += Parked;
+        ParkingChecker.I.Parked += Parked;
 
         // Called directly rather than through the state machine, so the game starts with the
         // player, camera and parking checker disabled before any state is active.
         Round_Exit();
-        GuiSingleton<PSettings>.PT.FadePanelIn();
+        PSettings.PT.FadePanelIn();
 
         //States
         GameState.StateChange += OnStateChange;
 
         // Each entry takes a panel and then the enter, update and exit callbacks. A null callback
         // means that state does nothing on that step.
-        GameState[GameStates.Splash              ] = new GuiState( GuiSingleton<PSplash          >.PT, Splash_Enter              , null                   , null );
-        GameState[GameStates.HighscoreSubmit     ] = new GuiState( GuiSingleton<PHighscoreSubmit >.PT, null                       , null                   , null );
-        GameState[GameStates.HighscoreTable      ] = new GuiState( GuiSingleton<PHighscoreTable  >.PT, null                       , null                   , null );
-        GameState[GameStates.Levels              ] = new GuiState( GuiSingleton<PLevels          >.PT, null                       , null                   , null );
-        GameState[GameStates.Tutorial            ] = new GuiState( GuiSingleton<PTutorial        >.PT, null                       , null                   , null );
-        GameState[GameStates.RoundCountDown      ] = new GuiState( GuiSingleton<PRoundCountdown  >.PT, RoundCountdown_Enter       , RoundCountdown_Update  , RoundCountdown_Exit );
-        GameState[GameStates.Round               ] = new GuiState( GuiSingleton<PHud             >.PT, Round_Enter                , Round_Update           , Round_Exit           );
-        GameState[GameStates.RoundEnd            ] = new GuiState( GuiSingleton<PRoundEnd        >.PT, RoundEnd_Enter             , null                   , null );
-        GameState[GameStates.RoundFail           ] = new GuiState( GuiSingleton<PRoundFail       >.PT, null                       , null                   , null );
-        GameState[GameStates.PauseMenu           ] = new GuiState( GuiSingleton<PPauseMenu       >.PT, PauseMenu_Enter, null                   , PauseMenu_Exit       );
-        GameState[GameStates.Credits             ] = new GuiState( GuiSingleton<PCredits         >.PT, null                       , null                   , null );
+        GameState[GameStates.Splash              ] = new GuiState( PSplash.PT          , Splash_Enter              , null                   , null );
+        GameState[GameStates.HighscoreSubmit     ] = new GuiState( PHighscoreSubmit.PT , null                       , null                   , null );
+        GameState[GameStates.HighscoreTable      ] = new GuiState( PHighscoreTable.PT  , null                       , null                   , null );
+        GameState[GameStates.Levels              ] = new GuiState( PLevels.PT          , null                       , null                   , null );
+        GameState[GameStates.Tutorial            ] = new GuiState( PTutorial.PT        , null                       , null                   , null );
+        GameState[GameStates.RoundCountDown      ] = new GuiState( PRoundCountdown.PT  , RoundCountdown_Enter       , RoundCountdown_Update  , RoundCountdown_Exit );
+        GameState[GameStates.Round               ] = new GuiState( PHud.PT             , Round_Enter                , Round_Update           , Round_Exit           );
+        GameState[GameStates.RoundEnd            ] = new GuiState( PRoundEnd.PT        , RoundEnd_Enter             , null                   , null );
+        GameState[GameStates.RoundFail           ] = new GuiState( PRoundFail.PT       , null                       , null                   , null );
+        GameState[GameStates.PauseMenu           ] = new GuiState( PPauseMenu.PT       , PauseMenu_Enter, null                   , PauseMenu_Exit       );
+        GameState[GameStates.Credits             ] = new GuiState( PCredits.PT         , null                       , null                   , null );
 
         yield return new WaitForEndOfFrame();
         var cDef  = Color.white. Hex();
@@ -101,7 +101,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
             //  -------
             //  thumbPadXzEnabled=true, thumbScrollYEnabled=true,  rotationEnabled=true,  syncEnabled=true,  levelStartEvent=null
             new LevelMetaData(LevelType.Tutorial,     
-                "Welcome to " + BetterMonoBehaviourSingleton<CALMENIXSettings>.I.GameName + "! For this manoeuvre, " + cBold + "most of the controls have been disabled" +  cDef + 
+                "Welcome to " + CALMENIXSettings.I.GameName + "! For this manoeuvre, " + cBold + "most of the controls have been disabled" +  cDef + 
                 ".\n\nUse the " + cBold + "WASD keys" +  cDef + " to move the ship " + cBold + "FORWARDS" +  cDef + ", " + cBold + "BACKWARDS" +  cDef + ", " +
                 cBold + "LEFT" +  cDef + " and " + cBold + "RIGHT" +  cDef + ", and guide it into the hanger in front of you!" +
                 "\nOnce inside, all you need to do is stop.\n\n"+ cUrgent+"DO NOT CRASH!"
@@ -131,8 +131,8 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
                 {
                     // This start event pushes and spins the ship on purpose, so the player has to
                     // use sync to stabilise it.
-                    BetterMonoBehaviourSingleton<SpacePhysicsController>.I.ThisR.AddRelativeForce( Vector3.forward         * 500 );
-                    BetterMonoBehaviourSingleton<SpacePhysicsController>.I.ThisR.AddRelativeTorque( new Vector3(0,10,500) );
+                    SpacePhysicsController.I.ThisR.AddRelativeForce( Vector3.forward         * 500 );
+                    SpacePhysicsController.I.ThisR.AddRelativeTorque( new Vector3(0,10,500) );
                 } )
             ,
             new LevelMetaData(LevelType.Tutorial,     
@@ -187,7 +187,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
             new LevelMetaData(LevelType.Intermediate,     
                 "Great job! Try not to use too much fuel for this next mission, but be wary, it's a long flight!"
                 , 61  , 112 
-                ,levelStartEvent: () => BetterMonoBehaviourSingleton<SpacePhysicsController>.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(50) )       )                                      
+                ,levelStartEvent: () => SpacePhysicsController.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(50) )       )                                      
             ,                                                                                                            
             new LevelMetaData(LevelType.Hard,         
                             "Captain, there has been some issues with a storage bay close by! "+cBold+"BRATALIN"+cDef+" supply crates are "+cBold+
@@ -197,7 +197,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
                             "\n"+cUrgent+"DO NOT HIT THEM!"
                             , 12  , 42
                 ,thumbScrollYEnabled: true, rotationEnabled: true ,  syncEnabled: true
-                             ,levelStartEvent: () => BetterMonoBehaviourSingleton<SpacePhysicsController>.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(50) ))
+                             ,levelStartEvent: () => SpacePhysicsController.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(50) ))
             ,
             new LevelMetaData(LevelType.Hard,         
                             "You're good at dodging those pesky crates!\n"+
@@ -209,7 +209,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
                             "Thank you Captain, but the station is still a mess! Please return this ship to its hanger!"
                             , 58  , 180
                             
-                          ,levelStartEvent: () => BetterMonoBehaviourSingleton<SpacePhysicsController>.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(50) ))
+                          ,levelStartEvent: () => SpacePhysicsController.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(50) ))
             ,
             new LevelMetaData(LevelType.Insane,       
                             cUrgent+"HUGE TECHNICAL FAILURE ONBOARD! YOUR "+cBold+"SYNC"+cUrgent+" MECHANIC IS BROKEN AND THERE ARE CRATES EVERYWHERE!\n\n"+
@@ -218,7 +218,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
                             "THERE ARE THREE POLICE VESSELS OFF STATION! PARK ALL OF THEM!"
                             , 65, 700
                             ,thumbScrollYEnabled: true, rotationEnabled: true ,  syncEnabled: false
-                            ,levelStartEvent:()=> BetterMonoBehaviourSingleton<SpacePhysicsController>.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(500) ))
+                            ,levelStartEvent:()=> SpacePhysicsController.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(500) ))
             ,
             new LevelMetaData(LevelType.Insane,       
                             cUrgent+"ONE DOWN, TWO TO GO!\n"+
@@ -226,7 +226,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
                         "THIS ONE HAS BEEN IN A COLLISION!"
                             ,  74,  198
                             ,syncEnabled: false
-                            ,levelStartEvent: () => BetterMonoBehaviourSingleton<SpacePhysicsController>.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(750) )
+                            ,levelStartEvent: () => SpacePhysicsController.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(750) )
                             )
             ,                                                                                                                       
             new LevelMetaData(LevelType.Insane,       
@@ -237,7 +237,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
                         "GET IT HOME SAFELY, AND DO NOT GET CLOSE TO ANY OTHER SHIP!"
                             ,  300,  300
                             ,syncEnabled: false
-                            ,levelStartEvent: () => BetterMonoBehaviourSingleton<SpacePhysicsController>.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(1000) )
+                            ,levelStartEvent: () => SpacePhysicsController.I.ThisR.AddRelativeTorque( RandomUtility.RandVector3(1000) )
                             )
             ,
 
@@ -249,19 +249,19 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
         // Setting Splash before that could let a state read CurrentLevelMetaData while it is still
         // null.
         yield return new WaitForEndOfFrame();
-        BetterMonoBehaviourSingleton<Player>.I.Controllee.Enabled = true;
+        Player.I.Controllee.Enabled = true;
         GameState.SetState( GameStates.Splash );
     }
     private void OnCameraPositionChange(CameraPosition currentCamPosition, int currentCamPositionIndex, int numCameraPositions)
     {
-        BetterMonoBehaviourSingleton<PHud>.I.UpdateCameraGui( currentCamPosition, currentCamPositionIndex, numCameraPositions );
+        PHud.I.UpdateCameraGui( currentCamPosition, currentCamPositionIndex, numCameraPositions );
     }
     private void OnControlleeChanged(IControllable old, IControllable current)
     {
         // A null controllee is ignored, so the parking checker keeps tracking the previous
         // transform.
         if(current!=null)
-            BetterMonoBehaviourSingleton<ParkingChecker>.I.SetParkee( current.TransformComponent );
+            ParkingChecker.I.SetParkee( current.TransformComponent );
     }
     void Update()
     {
@@ -278,7 +278,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
 
     void Splash_Enter()   
     {
-        GuiSingleton<PBlack>.PT.FadePanelIn();
+        PBlack.PT.FadePanelIn();
     }
     /// <summary>
     /// The level loads first, then every IResettable resets, then the checker is enabled. Reversing
@@ -286,11 +286,11 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
     /// </summary>
     void RoundCountdown_Enter()   
     {
-        GuiSingleton<PBlack>.PT.FadePanelOut();
-        GuiSingleton<PHud>.PT.FadePanelIn();
+        PBlack.PT.FadePanelOut();
+        PHud.PT.FadePanelIn();
         try
         {
-            BetterMonoBehaviourSingleton<MapManager>.I.MapFactoryDataI.LoadLevel( BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex );
+            MapManager.I.MapFactoryDataI.LoadLevel( PLevels.I.CurrentLevelIndex );
         }
         catch (Exception e)
         {
@@ -298,10 +298,10 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
             // is present.
             Debug.LogError( e );
         }
-        BetterMonoBehaviourSingleton<CameraManager     >.I.Cam.enabled = true;
+        CameraManager.I.Cam.enabled = true;
         foreach (var resettable in Searcher.FindInterfaces<IResettable>()) 
             resettable.Reset();
-        BetterMonoBehaviourSingleton<ParkingChecker    >.I.enabled = true;
+        ParkingChecker.I.enabled = true;
         RoundTime = 0;
         // The start event fires after the resets, so any force or torque it applies is not cleared
         // by them.
@@ -318,16 +318,16 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
     }
     void RoundCountdown_Exit()
     {
-        GuiSingleton<PBlack>.PT.FadePanelIn();
-        GuiSingleton<PHud  >.PT.FadePanelOut();
+        PBlack.PT.FadePanelIn();
+        PHud.PT.FadePanelOut();
     }
     void Round_Enter()    
     {
-        GuiSingleton<PBlack>.PT.FadePanelOut();
-        BetterMonoBehaviourSingleton<Player          >.I.enabled = true;
-        BetterMonoBehaviourSingleton<CameraManager   >.I.Cam.enabled = true;
+        PBlack.PT.FadePanelOut();
+        Player.I.enabled = true;
+        CameraManager.I.Cam.enabled = true;
         // Round_Exit disables the checker, so a round continued from the pause menu enables it again.
-        BetterMonoBehaviourSingleton<ParkingChecker  >.I.enabled = true;
+        ParkingChecker.I.enabled = true;
     }
     void Round_Update()   
     {
@@ -344,29 +344,29 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
         }
         if( Input.GetKeyDown( KeyCode.C ) )
         {
-            BetterMonoBehaviourSingleton<CameraManager   >.I.CycleCamera();
+            CameraManager.I.CycleCamera();
         }
     }
     void Round_Exit()     
     {
-        GuiSingleton<PBlack>.PT.FadePanelIn();
-        BetterMonoBehaviourSingleton<Player          >.I.enabled = false;
-        BetterMonoBehaviourSingleton<CameraManager   >.I.Cam.enabled = false;
-        BetterMonoBehaviourSingleton<ParkingChecker  >.I.enabled = false;
+        PBlack.PT.FadePanelIn();
+        Player.I.enabled = false;
+        CameraManager.I.Cam.enabled = false;
+        ParkingChecker.I.enabled = false;
         PlayRCSSound( false );
     }
     void RoundEnd_Enter() 
     {
-        GuiSingleton<PBlack>.PT.FadePanelIn();
+        PBlack.PT.FadePanelIn();
         int starsAchieved, starsBest;
         // Read before CalculateFinalScore, which moves CurrentLevelIndex on when it unlocks the
         // next level.
-        int roundLevel = BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex;
+        int roundLevel = PLevels.I.CurrentLevelIndex;
         // RoundScore is filled through the out parameter, so the two SetGui calls below both
         // receive the score already multiplied by 1000.
-        CalculateFinalScore( BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex, out starsAchieved, out starsBest, out RoundScore );
-        BetterMonoBehaviourSingleton<PRoundEnd>.I.SetGui( roundLevel, RoundScore, starsAchieved, starsBest );
-        BetterMonoBehaviourSingleton<PHighscoreSubmit>.I.SetGui( roundLevel, RoundScore, starsAchieved );
+        CalculateFinalScore( PLevels.I.CurrentLevelIndex, out starsAchieved, out starsBest, out RoundScore );
+        PRoundEnd.I.SetGui( roundLevel, RoundScore, starsAchieved, starsBest );
+        PHighscoreSubmit.I.SetGui( roundLevel, RoundScore, starsAchieved );
     }
     void PauseMenu_Enter()
     {
@@ -402,14 +402,14 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
 
         // Free roam never shows the fail screen. Only a TooCloseToVessel fail restarts the round
         // there, and every other fail type is dropped.
-        if (BetterMonoBehaviourSingleton<PLevels>.I.IsFreeRoam)
+        if (PLevels.I.IsFreeRoam)
         {
             if (failType == FailType.TooCloseToVessel)
                 RestartRound();
         }
         else
         {
-            BetterMonoBehaviourSingleton<PRoundFail>.I.FailReason = failReason;
+            PRoundFail.I.FailReason = failReason;
             GameState.SetState( GameStates.RoundFail );
         }
 
@@ -417,7 +417,7 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
     void Parked()
     {
         // Free roam has no scores, so parking there ends nothing and the round goes on.
-        if (BetterMonoBehaviourSingleton<PLevels>.I.IsFreeRoam)
+        if (PLevels.I.IsFreeRoam)
             return;
         Debug.Log( "Parked" );
         GameState.SetState( GameStates.RoundEnd );
@@ -435,18 +435,18 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
         var levelMetaData = CurrentLevelMetaData;
         
         var bestTimePotential   = levelMetaData.BestTimeSeconds / RoundTime;
-        var bestFuelUsePotential = levelMetaData.BestFuelUse    / BetterMonoBehaviourSingleton<Player>.I.FuelUsed;
+        var bestFuelUsePotential = levelMetaData.BestFuelUse    / Player.I.FuelUsed;
         finalScore = (bestTimePotential + bestFuelUsePotential) / 2f;
 
         // A backwards park multiplies the score by 1.5 before the star thresholds are checked, so
         // it can raise the star count.
-        if (BetterMonoBehaviourSingleton<ParkingChecker>.I.TargetIsInAngleBackwards) 
+        if (ParkingChecker.I.TargetIsInAngleBackwards) 
             finalScore *= 1.5f;
 
-        Debug.Log($"Level: {BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex}\n"+
-                  $"Fuel: {levelMetaData.BestFuelUse} - {BetterMonoBehaviourSingleton<Player>.I.FuelUsed} - {bestFuelUsePotential}\n"+
+        Debug.Log($"Level: {PLevels.I.CurrentLevelIndex}\n"+
+                  $"Fuel: {levelMetaData.BestFuelUse} - {Player.I.FuelUsed} - {bestFuelUsePotential}\n"+
                   $"Time: {levelMetaData.BestTimeSeconds} - {RoundTime} - {bestTimePotential}\n"+
-                  $"Backwards: {BetterMonoBehaviourSingleton<ParkingChecker>.I.TargetIsInAngleBackwards}\n"+
+                  $"Backwards: {ParkingChecker.I.TargetIsInAngleBackwards}\n"+
                   $"Final: {finalScore}");
 
         // There is always at least 1 star. A score above 0.5 gives 2 stars and above 1.0 gives 3,
@@ -465,11 +465,11 @@ public class GameManager : BetterMonoBehaviourSingleton<GameManager>
 
         // SetStars only ever raises the stored best. starsBest is read afterwards, so it already
         // includes this round's result.
-        BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelButtonGui.SetStars(starsAchieved);
-        starsBest = BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelButtonGui.LevelBest;
+        PLevels.I.CurrentLevelButtonGui.SetStars(starsAchieved);
+        starsBest = PLevels.I.CurrentLevelButtonGui.LevelBest;
 
         Debug.Log( "Calculated Stars for Level: " + level+" Stars: "+starsAchieved+" Final Score: "+finalScore );
-        BetterMonoBehaviourSingleton<PLevels>.I.UpdateUnlockedLevel();
+        PLevels.I.UpdateUnlockedLevel();
     }
 
     public static bool ColliderIsPlayer(Collider col)

@@ -43,19 +43,19 @@ public class LevelButtonGui : MonoBehaviour
     {
         // A level button is clickable only when the unlocked level is at least this button's
         // number.
-        _imageButton.isEnabled = BetterMonoBehaviourSingleton<PLevels>.I.UnlockedLevel >= ThisLevelNum;
+        _imageButton.isEnabled = PLevels.I.UnlockedLevel >= ThisLevelNum;
     }
     void OnHover( bool isOn )
     {
         if( !isOn )
         {
-            BetterMonoBehaviourSingleton<PLevels>.I.UpdateAllGui();
+            PLevels.I.UpdateAllGui();
         }
     }
     void OnClick()
     {
-        BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex = ThisLevelNum;
-        BetterMonoBehaviourSingleton<PLevels>.I.UpdateAllGui();
-        BetterMonoBehaviourSingleton<PLevels>.I.Play();
+        PLevels.I.CurrentLevelIndex = ThisLevelNum;
+        PLevels.I.UpdateAllGui();
+        PLevels.I.Play();
     }
 }

@@ -7,7 +7,7 @@ public class PCredits : GuiSingleton<PCredits>
 
     private void Start()
     {
-		BetterMonoBehaviourSingleton<MusicManager>.I.MusicTrackChange += this.UpdatePlaying;
+		MusicManager.I.MusicTrackChange += this.UpdatePlaying;
     }
 
     private void OnEnable()
@@ -26,16 +26,16 @@ public class PCredits : GuiSingleton<PCredits>
 		this._creditsLabel.text = string.Concat(new string[]
 		{
 			text,
-			BetterMonoBehaviourSingleton<CALMENIXSettings>.I.GameName,
+			CALMENIXSettings.I.GameName,
 			text2,
 			"\nDeveloped by Bratalin.com | ",
-			BetterMonoBehaviourSingleton<CALMENIXSettings>.I.CompanyName,
+			CALMENIXSettings.I.CompanyName,
 			"\n\n",
 			text,
 			"Music\n",
 			text2
 		});
-		foreach (MusicTrack musicTrack in BetterMonoBehaviourSingleton<MusicManager>.I.Tracks)
+		foreach (MusicTrack musicTrack in MusicManager.I.Tracks)
 		{
 			UILabel uilabel = this._creditsLabel;
 			uilabel.text += musicTrack.TitleFull;
@@ -45,16 +45,16 @@ public class PCredits : GuiSingleton<PCredits>
 		UILabel uilabel3 = this._creditsLabel;
 		uilabel3.text += "\n";
 		UILabel uilabel4 = this._creditsLabel;
-		uilabel4.text = uilabel4.text + Color.green.Hex() + "All music " + BetterMonoBehaviourSingleton<MusicManager>.I.License;
+		uilabel4.text = uilabel4.text + Color.green.Hex() + "All music " + MusicManager.I.License;
 		UILabel uilabel5 = this._creditsLabel;
 		uilabel5.text = uilabel5.text + "\n\n" + text + "Now Playing\n" + text2;
 		UILabel uilabel6 = this._creditsLabel;
 		// A current track must be set when this runs.
-		uilabel6.text += BetterMonoBehaviourSingleton<MusicManager>.I.CurrentMusicTrack.TitleFull;
+		uilabel6.text += MusicManager.I.CurrentMusicTrack.TitleFull;
     }
 
 	private void ButtonBack()
     {
-		BetterMonoBehaviourSingleton<GameManager>.I.GameState.SetState(GameStates.Levels);
+		GameManager.I.GameState.SetState(GameStates.Levels);
     }
 }

@@ -40,7 +40,7 @@ public class PHighscoreSubmit : GuiSingleton<PHighscoreSubmit>
     {
         // A reply that arrives after the player has left through the menu is ignored.
         if( !_doRespondToResult ) return;
-        BetterMonoBehaviourSingleton<GameManager>.I.GameState.SetState( GameStates.HighscoreTable );
+        GameManager.I.GameState.SetState( GameStates.HighscoreTable );
         _statusLabel.text = "Post sucessful!";
     }
     void PostHighscores_Fail( Exception obj )
@@ -52,7 +52,7 @@ public class PHighscoreSubmit : GuiSingleton<PHighscoreSubmit>
     {
         _doRespondToResult = true;
         // The score is cast to int, so the fractional part of RoundScore is dropped when posting.
-        BetterMonoBehaviourSingleton<BratalinAPI>.I.PostHighscores( new HighScore( _nameInput.value, (int)BetterMonoBehaviourSingleton<GameManager>.I.RoundScore ), _roundLevel, PostHighscores_Sucess, PostHighscores_Fail );
+        BratalinAPI.I.PostHighscores( new HighScore( _nameInput.value, (int)GameManager.I.RoundScore ), _roundLevel, PostHighscores_Sucess, PostHighscores_Fail );
         // The status text is set after the request starts, so a reply that arrives at once can be
         // overwritten by "Posting...".
         _statusLabel.text = "Posting: "+_nameInput.value+ " - " + _scoreValueLabel.text+ "...";
@@ -60,7 +60,7 @@ public class PHighscoreSubmit : GuiSingleton<PHighscoreSubmit>
     void ButtonMenu()
     {
         _doRespondToResult = false;
-        BetterMonoBehaviourSingleton<GameManager>.I.GameState.SetState( GameStates.Levels );
+        GameManager.I.GameState.SetState( GameStates.Levels );
     }
     public void SetGui( int currentLevelIndex, float finalScore, int starsAchieved )
     {
@@ -71,7 +71,7 @@ public class PHighscoreSubmit : GuiSingleton<PHighscoreSubmit>
     {
         _nameInput.activeTextColor  = NameIsValid ? Color.cyan : Color.red;
     }
-    public bool NameIsValid {get{ return BetterMonoBehaviourSingleton<BratalinAPI>.I.IsValidFieldString( _nameInput.value );}}
+    public bool NameIsValid {get{ return BratalinAPI.I.IsValidFieldString( _nameInput.value );}}
 
     #endregion
 }

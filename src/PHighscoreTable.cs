@@ -34,7 +34,7 @@ public class PHighscoreTable : GuiSingleton<PHighscoreTable>
     {
         // The table shows the current level when it opens. If this assignment raises onChange, a
         // second refresh request is sent.
-        _levelPopupList.value = BetterMonoBehaviourSingleton<PLevels>.I.CurrentLevelIndex.ToString();
+        _levelPopupList.value = PLevels.I.CurrentLevelIndex.ToString();
         ButtonRefresh();
     }
     void GetHighscores_Success( HighScore[] highScores )
@@ -44,7 +44,7 @@ public class PHighscoreTable : GuiSingleton<PHighscoreTable>
         // The time is built in 24-hour HH:mm:ss with two-digit fields, for example 09:05:03.
         _statusLabel.text = "Refreshed Highscores at " + time.Hour.ToString( "00" ) + ":" + time.Minute.ToString( "00" ) + ":" + time.Second.ToString( "00" );
         // The latest scores are handed to the settings panel for its highscore cycler.
-        BetterMonoBehaviourSingleton<PSettings>.I.HighscoreCycler = highScores;
+        PSettings.I.HighscoreCycler = highScores;
         DisplayHighscores(highScores);
     }
     void GetHighscores_Fail( Exception obj )
@@ -57,7 +57,7 @@ public class PHighscoreTable : GuiSingleton<PHighscoreTable>
         _doRespondToResult = true;
         // Asks for at most 10 entries for the level chosen in the popup. The popup value must
         // parse as an integer or this throws.
-        BetterMonoBehaviourSingleton<BratalinAPI>.I.GetHighscores( Int32.Parse(_levelPopupList.value), 10, GetHighscores_Success, GetHighscores_Fail );
+        BratalinAPI.I.GetHighscores( Int32.Parse(_levelPopupList.value), 10, GetHighscores_Success, GetHighscores_Fail );
         // The message names the popup's level, the one being fetched.
         _statusLabel.text = "Getting epic scores for level "+_levelPopupList.value+"...";
         // A single "..." row with score 0 is shown as a placeholder until the reply replaces it.
@@ -79,7 +79,7 @@ public class PHighscoreTable : GuiSingleton<PHighscoreTable>
     void ButtonMenu()
     {
         _doRespondToResult = false;
-        BetterMonoBehaviourSingleton<GameManager>.I.GameState.SetState( GameStates.Levels );
+        GameManager.I.GameState.SetState( GameStates.Levels );
     }
 
     #endregion

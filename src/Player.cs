@@ -63,7 +63,7 @@ public class Player : BetterMonoBehaviourSingleton<Player>, IResettable
 
 			//if we are forcing sync but referencing a level that has not enabled sync, play error sound, cycle drive mode.
 			if (_currentDriveMode == DriveMode.Sync
-			    && BetterMonoBehaviourSingleton<GameManager>.I.CurrentLevelMetaData.SyncEnabled == false) {
+			    && GameManager.I.CurrentLevelMetaData.SyncEnabled == false) {
 				// Skips Sync by cycling again; this recursion assumes some other mode is always
 				// reachable, and DriveModeChanged fires only for the accepted mode.
 				CycleDriveMode ();

@@ -70,7 +70,7 @@ public class StateMachine<T>
         var temp = ActiveStateEnum;
 
         Debug.Log (ActiveStateEnum + " > > > " +  newOne);
-        BetterMonoBehaviourSingleton<GameManager>.I.PlayDingSound();
+        GameManager.I.PlayDingSound();
         ActiveStateEnum = newOne;
 
         if (StateChange != null)
