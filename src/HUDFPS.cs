@@ -32,8 +32,7 @@ public class HUDFPS : MonoBehaviour
         // This is the mean of the per-frame rates. For example, 30 frames summing 1800 give 60.00
         // FPS.
         _fps = _accum / _frames;
-        var format = string.Format("{0:F2} FPS", _fps);
-        _text = format;
+        _text = string.Format("{0:F2} FPS", _fps);
 
         // The interval restarts at full length, and any time overshot past zero is dropped.
         _timeleft = UpdateInterval;
