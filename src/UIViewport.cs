@@ -28,20 +28,20 @@ public class UIViewport : MonoBehaviour
 	{
 		if (this.topLeft != null && this.bottomRight != null)
 		{
-			Vector3 vector = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
-			Vector3 vector2 = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
+			Vector3 topLeftScreen = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
+			Vector3 bottomRightScreen = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
 			// Screen y grows upward, so the bottom marker sets y. On 1000x500, markers at
 			// (100,400) and (600,100) give (0.1, 0.2, 0.5, 0.6).
-			Rect rect = new Rect(vector.x / (float)Screen.width, vector2.y / (float)Screen.height, (vector2.x - vector.x) / (float)Screen.width, (vector.y - vector2.y) / (float)Screen.height);
+			Rect rect = new Rect(topLeftScreen.x / Screen.width, bottomRightScreen.y / Screen.height, (bottomRightScreen.x - topLeftScreen.x) / Screen.width, (topLeftScreen.y - bottomRightScreen.y) / Screen.height);
 			// Scaling by viewport height keeps fullSize as the size at full screen.
-			float num = this.fullSize * rect.height;
+			float size = this.fullSize * rect.height;
 			if (rect != this.mCam.rect)
 			{
 				this.mCam.rect = rect;
 			}
-			if (this.mCam.orthographicSize != num)
+			if (this.mCam.orthographicSize != size)
 			{
-				this.mCam.orthographicSize = num;
+				this.mCam.orthographicSize = size;
 			}
 		}
 	}
