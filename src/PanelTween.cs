@@ -97,7 +97,7 @@ public class PanelTween : MonoBehaviour
     public void FadePanelOutIn()
     {
         SetAlpha(0f);
-        FadePanelIn(0.1f);
+        FadePanelIn(TRANSITION_SPEED);
     }
 
     void StopIfRunning()

@@ -130,13 +130,13 @@ public static class Searcher
 
     public static Transform FindUp<T>(Transform transform) where T : Component
     {
-        Transform go = transform;
-        while (go.parent != null)
+        Transform current = transform;
+        while (current.parent != null)
         {
-            go = go.parent;
-            if (go.GetComponent<T>() != null) break;
+            current = current.parent;
+            if (current.GetComponent<T>() != null) break;
         }
-        return go;
+        return current;
     }
 
     public static IEnumerable<T> FindInterfaces<T>() where T : class

@@ -67,7 +67,7 @@ public class StateMachine<T>
         {
             ActiveState.StateExit();
         }
-        var temp = ActiveStateEnum;
+        var oldState = ActiveStateEnum;
 
         Debug.Log (ActiveStateEnum + " > > > " +  newOne);
         GameManager.I.PlayDingSound();
@@ -75,7 +75,7 @@ public class StateMachine<T>
 
         if (StateChange != null)
         {
-            StateChange(temp, ActiveStateEnum);
+            StateChange(oldState, ActiveStateEnum);
         }
 
         if (ActiveState.StateEnter != null)
