@@ -11,8 +11,8 @@ public class RecalibrationCube : BetterMonoBehaviour
 	protected override void Awake()
     {
 		base.Awake();
-		this._renderers = base.GetComponentsInChildren<Renderer>();
-		this._targetWidget = Searcher.FindUp<UIPanel>(ThisT).GetComponent<UIPanel>();
+		_renderers = GetComponentsInChildren<Renderer>();
+		_targetWidget = Searcher.FindUp<UIPanel>(ThisT).GetComponent<UIPanel>();
     }
 
 	private void Update()
